@@ -97,8 +97,7 @@ public class PlayerDriver : MonoBehaviour
                 {
 
                     // The start event is raised only once per round; checkTabToStart stays true
-                    // afterwards. Several lower-half touches in the same frame can each raise it
-                    // before the loop ends.
+                    // afterwards.
                     if (checkTabToStart == false)
                     {
                         Touch[] myTouches = Input.touches;
@@ -109,6 +108,7 @@ public class PlayerDriver : MonoBehaviour
                             {
                                 checkTabToStart = true;
                                 OnTabToStart();
+                                break;
 
                             }
                         }
