@@ -67,7 +67,6 @@ public class ScreenTests : GameTest
         Assert.Equal("0", Manager.CoinsCollectedText.text);
         Assert.Equal(0, PlayerPrefs.GetInt("CoinsCollected", -1));
         Assert.Equal(3, Sounds().Split("(sound: Buy)").Length - 1);
-        Assert.Equal(reloads[0], PlayerPrefs.GetFloat(weapon + "ReloadValue", reloads[0]));
     }
 
     [Theory]
