@@ -126,10 +126,10 @@ public class PlayerDriver : MonoBehaviour
                     {
                         if (myTouch[i].phase == TouchPhase.Began || myTouch[i].phase == TouchPhase.Moved || myTouch[i].phase == TouchPhase.Stationary)
                         {
-                            // Each held touch resets both distances, so a release only stops
-                            // movement if the shooter drifted away from the touch point since the
-                            // last frame's measure.
-                            previousDistanceToTouchPos = 0;
+                            // Each held touch keeps this frame's measure as the previous one, so a
+                            // release only stops movement if the shooter drifted away from the touch
+                            // point since the last frame's measure.
+                            previousDistanceToTouchPos = CurrentDistanceToTouchPos;
                             CurrentDistanceToTouchPos = 0;
                             isMoving = true;
                             // The z is cleared so the distance checks use only the 2D plane.

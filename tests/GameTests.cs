@@ -41,7 +41,7 @@ public class GameTests : GameTest
     }
 
     [Fact]
-    public void ALowerFingerPullsTheShooterSidewaysAndLiftingStopsIt()
+    public void ALowerFingerPullsTheShooterSidewaysAndLiftingStopsItOnlyOnceItDrifts()
     {
         PlayerPrefs.SetInt("weaponChoice", 1);
         Run("scene 2");
@@ -57,6 +57,9 @@ public class GameTests : GameTest
         Assert.Equal(0f, Driver.GetComponent<Rigidbody2D>().velocity.y);
         Run("wait 1");
         Assert.InRange(Driver.transform.position.x, 0.95f, 1f);
+        Run("release");
+        Assert.InRange(Driver.GetComponent<Rigidbody2D>().velocity.x, 0.01f, 0.1f);
+        Run("touch 540 200");
         Run("release");
         Assert.Equal(0f, Driver.GetComponent<Rigidbody2D>().velocity.x);
     }
