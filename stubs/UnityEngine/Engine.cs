@@ -35,7 +35,7 @@ namespace UnityEngine
             Time.time = (float)now;
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
-                body.transform.position = body.transform.position + (Vector3)(body.velocity * step);
+                body.transform.position = body.transform.position + body.velocity * step;
             }
             Collide();
             StartPending();
